@@ -226,7 +226,7 @@ public class PopupOption : Popup
     /// </summary>
     private IEnumerator PopupConnectRoutine()
     {
-        PopupConnect popupConnect = GameObject.Instantiate(Resources.Load("Prefabs/Popup/PopupConnect", typeof(GameObject)), GlobalData.objCanvasMainMenu.transform).GetComponent<PopupConnect>();
+        PopupConnect popupConnect = (GameObject.Instantiate(Resources.Load("Prefabs/Popup/PopupConnect", typeof(GameObject)), GlobalData.objCanvasMainMenu.transform) as GameObject).GetComponent<PopupConnect>();
 
         yield return new WaitForSeconds(0.3f);
 
