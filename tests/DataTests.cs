@@ -7,6 +7,7 @@ using Xunit;
 
 public class DataTests
 {
+#pragma warning disable CS0649 // filled by CSVReader through reflection
     private struct Row
     {
         public byte B;
@@ -15,6 +16,7 @@ public class DataTests
         public long L;
         public float F;
     }
+#pragma warning restore CS0649
 
     [Fact]
     public void CsvReaderHandlesQuotesSkipsAndTypes()
