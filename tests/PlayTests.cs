@@ -124,6 +124,7 @@ public class PlayTests
         arrow.SetBlock(BlockObject.eType.ITEM_ARROW, old.GetSlot(), 0, false, Cell(old));
         arrow.transform.localPosition = old.transform.localPosition;
         old.RemoveBlock();
+        Blocks(BlockObject.eType.ITEM_ARROW).Where(b => b != arrow).ToList().ForEach(b => b.RemoveBlock());
         List<BlockObject> bricks = Blocks(BlockObject.eType.BRICK);
         foreach (BlockObject brick in bricks)
         {
