@@ -2,7 +2,7 @@
 using System;
 using System.Collections.Generic;
 
-#pragma warning disable CS0067 // events a real network raises and this one never does
+#pragma warning disable CS0067 // an empty ad never fails to load nor leaves the application
 
 namespace GoogleMobileAds.Api
 {
@@ -19,43 +19,28 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public static readonly AdSize MediumRectangle = new AdSize(300, 250);
-
-        public AdSize(int width, int height)
-        {
-            Width = width;
-            Height = height;
-        }
-
-        public int Width { get; }
-        public int Height { get; }
+        public static readonly AdSize Banner = new AdSize();
+        public static readonly AdSize MediumRectangle = new AdSize();
     }
 
     public enum AdPosition
     {
         Top,
-        Bottom,
-        Center,
     }
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 
     public class CustomNativeEventArgs : EventArgs
     {
     }
 
-    /// <summary>A banner is on screen once loaded, until hidden or destroyed.</summary>
-    public class BannerView
+    /// <summary>What banners and interstitials share: the empty load, destroy and the events.</summary>
+    public abstract class StandInAd
     {
-        /// <summary>Stand-in only: every banner made and not yet destroyed, oldest first.</summary>
-        public static readonly List<BannerView> StandInLive = new List<BannerView>();
-
-        private bool bLoaded;
-        private bool bHidden;
+        protected bool bLoaded;
+        protected bool bDestroyed;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -63,33 +48,50 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
-        {
-            AdUnitId = adUnitId;
-            Size = adSize;
-            Position = position;
-            StandInLive.Add(this);
-        }
-
-        public string AdUnitId { get; }
-        public AdSize Size { get; }
-        public AdPosition Position { get; }
-        public bool IsDestroyed { get; private set; }
-
-        /// <summary>Stand-in only: what a player would see.</summary>
-        public bool IsShowing
-        {
-            get { return bLoaded && !bHidden && !IsDestroyed; }
-        }
-
         public void LoadAd(AdRequest request)
         {
-            if (IsDestroyed)
+            if (bDestroyed)
             {
                 return;
             }
             bLoaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected void RaiseOpening()
+        {
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected void RaiseClosed()
+        {
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        public virtual void Destroy()
+        {
+            bDestroyed = true;
+            bLoaded = false;
+        }
+    }
+
+    /// <summary>A banner is on screen once loaded, until hidden or destroyed.</summary>
+    public class BannerView : StandInAd
+    {
+        /// <summary>Stand-in only: every banner made and not yet destroyed, oldest first.</summary>
+        public static readonly List<BannerView> StandInLive = new List<BannerView>();
+
+        private bool bHidden;
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            StandInLive.Add(this);
+        }
+
+        /// <summary>Stand-in only: what a player would see.</summary>
+        public bool IsShowing
+        {
+            get { return bLoaded && !bHidden; }
         }
 
         public void Show()
@@ -102,48 +104,26 @@ namespace GoogleMobileAds.Api
             bHidden = true;
         }
 
-        public void Destroy()
+        public override void Destroy()
         {
-            IsDestroyed = true;
+            base.Destroy();
             StandInLive.Remove(this);
         }
     }
 
     /// <summary>A full-screen ad: LoadAd readies one, Show opens it and uses it up.</summary>
-    public class InterstitialAd
+    public class InterstitialAd : StandInAd
     {
         /// <summary>Stand-in only: the ad now on screen, if any.</summary>
-        public static InterstitialAd StandInShown { get; private set; }
-
-        private bool bLoaded;
-        private bool bDestroyed;
-
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
+        private static InterstitialAd sShown;
 
         public InterstitialAd(string adUnitId)
         {
-            AdUnitId = adUnitId;
-        }
-
-        public string AdUnitId { get; }
-
-        public void LoadAd(AdRequest request)
-        {
-            if (bDestroyed)
-            {
-                return;
-            }
-            bLoaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public bool IsLoaded()
         {
-            return bLoaded && !bDestroyed;
+            return bLoaded;
         }
 
         public void Show()
@@ -153,30 +133,25 @@ namespace GoogleMobileAds.Api
                 return;
             }
             bLoaded = false;
-            StandInShown = this;
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            sShown = this;
+            RaiseOpening();
         }
 
-        public void Destroy()
+        public override void Destroy()
         {
-            bDestroyed = true;
-            bLoaded = false;
-            if (StandInShown == this)
+            base.Destroy();
+            if (sShown == this)
             {
-                StandInShown = null;
+                sShown = null;
             }
         }
 
         /// <summary>Stand-in only: the player closes the ad on screen (raises its OnAdClosed).</summary>
         public static void StandInCloseShown()
         {
-            InterstitialAd shown = StandInShown;
-            if (shown == null)
-            {
-                return;
-            }
-            StandInShown = null;
-            shown.OnAdClosed?.Invoke(shown, EventArgs.Empty);
+            InterstitialAd shown = sShown;
+            sShown = null;
+            shown?.RaiseClosed();
         }
     }
 }

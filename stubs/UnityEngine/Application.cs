@@ -84,7 +84,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float fixedDeltaTime { get { return Host.FRAME_SECONDS; } }
     }
 
     public static class Input
@@ -96,7 +95,6 @@ namespace UnityEngine
     {
         public static void Log(object _message) { Console.Error.WriteLine(_message); }
         public static void LogWarning(object _message) { Console.Error.WriteLine("Warning: " + _message); }
-        public static void LogError(object _message) { Console.Error.WriteLine("Error: " + _message); }
     }
 
     /// <summary>
@@ -140,14 +138,9 @@ namespace UnityEngine
         }
 
         public static void SetInt(string _key, int _value) { Set(_key, JsonValue.Create(_value)); }
-        public static void SetFloat(string _key, float _value) { Set(_key, JsonValue.Create(_value)); }
         public static void SetString(string _key, string _value) { Set(_key, JsonValue.Create(_value)); }
         public static int GetInt(string _key, int _default = 0) { return Get(_key, _default); }
-        public static float GetFloat(string _key, float _default = 0f) { return Get(_key, _default); }
         public static string GetString(string _key, string _default = "") { return Get(_key, _default); }
-        public static bool HasKey(string _key) { return Values.ContainsKey(_key); }
-        public static void DeleteKey(string _key) { Values.Remove(_key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             string json = Values.ToJsonString();

@@ -62,7 +62,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public bool mute;
         private float mStartTime;
         private float mPausedAt = -1f;
         private bool bPlaying;

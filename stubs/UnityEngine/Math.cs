@@ -12,10 +12,6 @@ namespace UnityEngine
 
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
         public static Vector2 one { get { return new Vector2(1f, 1f); } }
-        public static Vector2 up { get { return new Vector2(0f, 1f); } }
-        public static Vector2 down { get { return new Vector2(0f, -1f); } }
-        public static Vector2 left { get { return new Vector2(-1f, 0f); } }
-        public static Vector2 right { get { return new Vector2(1f, 0f); } }
 
         public float sqrMagnitude { get { return x * x + y * y; } }
         public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
@@ -27,8 +23,6 @@ namespace UnityEngine
             return new Vector2(_a.x + (_b.x - _a.x) * _t, _a.y + (_b.y - _a.y) * _t);
         }
 
-        public static float Distance(Vector2 _a, Vector2 _b) { return (_a - _b).magnitude; }
-        public static float Dot(Vector2 _a, Vector2 _b) { return _a.x * _b.x + _a.y * _b.y; }
 
         public static Vector2 operator +(Vector2 _a, Vector2 _b) { return new Vector2(_a.x + _b.x, _a.y + _b.y); }
         public static Vector2 operator -(Vector2 _a, Vector2 _b) { return new Vector2(_a.x - _b.x, _a.y - _b.y); }
@@ -57,25 +51,11 @@ namespace UnityEngine
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
-        public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-        public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-        public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
-        public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
-        public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
         public Vector3 normalized { get { float m = magnitude; return m > 1E-05f ? this / m : zero; } }
 
-        public void Normalize() { this = normalized; }
-
-        public static Vector3 Lerp(Vector3 _a, Vector3 _b, float _t)
-        {
-            _t = Mathf.Clamp01(_t);
-            return _a + (_b - _a) * _t;
-        }
-
-        public static float Distance(Vector3 _a, Vector3 _b) { return (_a - _b).magnitude; }
         public static float Dot(Vector3 _a, Vector3 _b) { return _a.x * _b.x + _a.y * _b.y + _a.z * _b.z; }
         public static Vector3 Scale(Vector3 _a, Vector3 _b) { return new Vector3(_a.x * _b.x, _a.y * _b.y, _a.z * _b.z); }
 
@@ -107,8 +87,6 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(); } }
 
-        public Vector3 eulerAngles { get { return new Vector3(0f, 0f, (mDegree % 360f + 360f) % 360f); } }
-
         public static Quaternion Inverse(Quaternion _q) { return new Quaternion { mDegree = -_q.mDegree }; }
 
         public static Quaternion Euler(float _x, float _y, float _z) { return new Quaternion { mDegree = _z }; }
@@ -136,12 +114,6 @@ namespace UnityEngine
         public Color(float _r, float _g, float _b) : this(_r, _g, _b, 1f) { }
 
         public static Color white { get { return new Color(1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f); } }
-        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
-        public static Color red { get { return new Color(1f, 0f, 0f); } }
-        public static Color green { get { return new Color(0f, 1f, 0f); } }
-        public static Color yellow { get { return new Color(1f, 0.92f, 0.016f); } }
-        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
         public static bool operator ==(Color _a, Color _b)
         {
@@ -185,10 +157,8 @@ namespace UnityEngine
         public static float Sin(float _f) { return (float)Math.Sin(_f); }
         public static float Cos(float _f) { return (float)Math.Cos(_f); }
         public static float Atan2(float _y, float _x) { return (float)Math.Atan2(_y, _x); }
-        public static float Sqrt(float _f) { return (float)Math.Sqrt(_f); }
         public static float Abs(float _f) { return Math.Abs(_f); }
         public static int Abs(int _n) { return Math.Abs(_n); }
-        public static float Sign(float _f) { return _f >= 0f ? 1f : -1f; }
         public static float Min(float _a, float _b) { return Math.Min(_a, _b); }
         public static int Min(int _a, int _b) { return Math.Min(_a, _b); }
         public static float Max(float _a, float _b) { return Math.Max(_a, _b); }
@@ -197,9 +167,6 @@ namespace UnityEngine
         public static int Clamp(int _n, int _min, int _max) { return _n < _min ? _min : (_n > _max ? _max : _n); }
         public static float Clamp01(float _f) { return Clamp(_f, 0f, 1f); }
         public static float Lerp(float _a, float _b, float _t) { return _a + (_b - _a) * Clamp01(_t); }
-        public static float Floor(float _f) { return (float)Math.Floor(_f); }
-        public static int FloorToInt(float _f) { return (int)Math.Floor(_f); }
-        public static int CeilToInt(float _f) { return (int)Math.Ceiling(_f); }
         public static int RoundToInt(float _f) { return (int)Math.Round(_f, MidpointRounding.ToEven); }
         public static bool Approximately(float _a, float _b) { return Math.Abs(_a - _b) < 1E-06f * Math.Max(1f, Math.Max(Math.Abs(_a), Math.Abs(_b))); }
     }
@@ -213,7 +180,5 @@ namespace UnityEngine
         /// </summary>
         public static int Range(int _min, int _max) { return _max <= _min ? _min : mRandom.Next(_min, _max); }
         public static float Range(float _min, float _max) { return _min + (float)mRandom.NextDouble() * (_max - _min); }
-        public static float value { get { return (float)mRandom.NextDouble(); } }
-        public static void InitState(int _seed) { mRandom = new System.Random(_seed); }
     }
 }

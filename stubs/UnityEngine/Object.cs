@@ -180,8 +180,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-
-        public bool isActiveAndEnabled { get { return enabled && mGameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

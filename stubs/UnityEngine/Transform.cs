@@ -28,15 +28,6 @@ namespace UnityEngine
             return mChildren.Find(_child => _child.name == _name);
         }
 
-        public void SetAsLastSibling()
-        {
-            if (mParent != null)
-            {
-                mParent.mChildren.Remove(this);
-                mParent.mChildren.Add(this);
-            }
-        }
-
         public Vector3 lossyScale
         {
             get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); }
@@ -128,11 +119,5 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-
-        public Vector2 anchoredPosition
-        {
-            get { return localPosition; }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
     }
 }

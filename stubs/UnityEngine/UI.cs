@@ -55,7 +55,6 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour
     {
-        public bool interactable = true;
     }
 }
 
