@@ -112,6 +112,12 @@ public class MenuTests
         Host.Tap("PopupOption", "ButtonSetGuide1");
         Assert.Equal(0, PlayerPrefs.GetInt("OptionSoundOff"));
         Assert.True(GuideManager.Instance.GetGuideMode());
+
+        // The store restores nothing unpaid.
+        Host.Tap("PopupOption", "ButtonRestorePurchase");
+        Assert.Equal(0, UserData.GOLD);
+        Assert.Equal(0, UserData.SAVE_DATA.NoADS);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]

@@ -107,6 +107,33 @@ public class ServiceTests : IDisposable
     #region Shop purchases
 
     [Fact]
+    public void ShopListsItemsAndSellsBallsForGold()
+    {
+        TestGame.Start(false, () => UserData.SAVE_DATA.NoADS = 1);
+        Host.Tap("GameManager", "ButtonShop");
+        Host.Tap("PopupShopCoin", "ButtonTapBall");
+        Assert.Equal(IAPData.GetBooks().Count - 1, UnityEngine.Object.FindObjectsOfType<ShopItemCoin>().Length);
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<ShopItemPackage>().Length);
+        ShopItemBall[] balls = UnityEngine.Object.FindObjectsOfType<ShopItemBall>();
+        Assert.Equal(BallData.GetBooks().Count, balls.Length);
+        ShopItemBall ball2 = Array.Find(balls, _b => _b.GetID() == 2);
+        Assert.True(ball2.transform.Find("objButtonBuy").gameObject.activeSelf);
+
+        ball2.ButtonBuy();
+        Assert.True(TestGame.Find<PopupShopCoin>().transform.Find("objTapMenu0").gameObject.activeSelf);
+        Assert.Equal(1, UserData.GetUseBallid());
+
+        UserData.GOLD = 1000;
+        ball2.ButtonBuy();
+        Assert.Equal(1000 - 300, UserData.GOLD);
+        Assert.Equal(2, UserData.GetUseBallid());
+        Assert.True(ball2.transform.Find("objButtonUse").gameObject.activeSelf);
+        ShopItemBall ball1 = Array.Find(balls, _b => _b.GetID() == 1);
+        Assert.True(ball1.transform.Find("objButtonSelect").gameObject.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void CoinPurchaseRewardsOnlyWhenThePaymentGoesThrough()
     {
         TestGame.Start();
