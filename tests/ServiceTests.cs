@@ -203,6 +203,9 @@ public class ServiceTests : IDisposable
         Host.Tap("GameManager", "ButtonOption");
         Assert.True(Host.Tap("PopupOption", "ButtonLogin"));
         Assert.True(GPGSManager.Instance.isAuthenticated);
+        Host.Frame();
+        Assert.Contains("buttonLogout", Host.DescribeScene());
+        Assert.DoesNotContain("buttonLogin", Host.DescribeScene());
 
         UserData.GOLD = 1234;
         long before = DateTime.Now.Ticks;
@@ -211,6 +214,7 @@ public class ServiceTests : IDisposable
         Assert.InRange(stamp, before, DateTime.Now.Ticks);
         Host.RunSeconds(0.4f);
         Assert.DoesNotContain("PopupConnect", Host.DescribeScene());
+        Assert.Contains("textLastSave \"Last save : " + new DateTime(stamp).ToString("yyyy-MM-dd HH:mm:ss"), Host.DescribeScene());
 
         UserData.GOLD = 7;
         Host.Tap("PopupOption", "ButtonLoad");
@@ -219,6 +223,8 @@ public class ServiceTests : IDisposable
 
         Host.Tap("PopupOption", "ButtonLogout");
         Assert.False(GPGSManager.Instance.isAuthenticated);
+        Host.Frame();
+        Assert.Contains("buttonLogin", Host.DescribeScene());
         Assert.Empty(Host.Errors);
     }
 
