@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -11,9 +12,13 @@ using Xunit;
 /// </summary>
 public static class TestGame
 {
-    private static readonly UserData.Data sFreshSave;
+    private static UserData.Data sFreshSave;
 
-    static TestGame()
+    /// <summary>
+    /// Before any test: the save data's defaults, read from an empty save folder.
+    /// </summary>
+    [ModuleInitializer]
+    internal static void Init()
     {
         Host.PersistentDataPath = NewFolder();
         sFreshSave = UserData.SAVE_DATA;
