@@ -10,9 +10,13 @@ using Xunit;
 /// </summary>
 public class MenuTests
 {
-    private static T Popup<T>() where T : UnityEngine.Object
+    /// <summary>
+    /// The back key, and the frame in which the popup acts on it.
+    /// </summary>
+    private static void Back()
     {
-        return TestGame.Find<T>();
+        Host.PressKey(KeyCode.Escape);
+        Host.RunFrames(2);
     }
 
     [Fact]
@@ -58,7 +62,7 @@ public class MenuTests
         Host.Reset();
         GameManager gameManager = GameManager.Instance;
         Host.Frame();
-        Assert.Null(Popup<PopupDaily>());
+        Assert.Null(TestGame.Find<PopupDaily>());
         Assert.Equal(10, UserData.GOLD);
 
         // The next day brings the second row.
@@ -78,22 +82,19 @@ public class MenuTests
         Host.Tap("GameManager", "ButtonOption");
         Host.Tap("PopupOption", "ButtonHelp");
         Host.Frame();
-        Assert.NotNull(Popup<PopupHelp>());
+        Assert.NotNull(TestGame.Find<PopupHelp>());
 
-        Host.PressKey(KeyCode.Escape);
-        Host.RunFrames(2);
-        Assert.Null(Popup<PopupHelp>());
-        Assert.NotNull(Popup<PopupOption>());
+        Back();
+        Assert.Null(TestGame.Find<PopupHelp>());
+        Assert.NotNull(TestGame.Find<PopupOption>());
 
         Host.Tap("PopupOption", "ButtonLanguage");
         Host.Frame();
-        Assert.NotNull(Popup<PopupLanguage>());
-        Host.PressKey(KeyCode.Escape);
-        Host.RunFrames(2);
-        Assert.Null(Popup<PopupLanguage>());
-        Host.PressKey(KeyCode.Escape);
-        Host.RunFrames(2);
-        Assert.Null(Popup<PopupOption>());
+        Assert.NotNull(TestGame.Find<PopupLanguage>());
+        Back();
+        Assert.Null(TestGame.Find<PopupLanguage>());
+        Back();
+        Assert.Null(TestGame.Find<PopupOption>());
     }
 
     [Fact]
@@ -124,19 +125,17 @@ public class MenuTests
     public void QuitPopupSwapsBannersOpensMoreGamesAndQuits()
     {
         TestGame.Start();
-        Host.PressKey(KeyCode.Escape);
-        Host.RunFrames(2);
+        Back();
         Assert.True(PopupQuit.GetOnPopup());
 
         Host.Tap("PopupQuit", "ButtonMoreGame");
         Assert.Equal(GlobalData.szMoreGameURL.Trim(), Assert.Single(Host.OpenedUrls));
         Host.Tap("PopupQuit", "ButtonNo");
         Host.Frame();
-        Assert.Null(Popup<PopupQuit>());
+        Assert.Null(TestGame.Find<PopupQuit>());
         Assert.False(Host.QuitRequested);
 
-        Host.PressKey(KeyCode.Escape);
-        Host.RunFrames(2);
+        Back();
         Host.Tap("PopupQuit", "ButtonYes");
         Assert.True(Host.QuitRequested);
     }
@@ -146,13 +145,11 @@ public class MenuTests
     {
         TestGame.Start();
         Host.Tap("GameManager", "ButtonPlay");
-        Host.PressKey(KeyCode.Escape);
-        Host.RunFrames(2);
+        Back();
         Assert.True(PauseManager.Instance.GetPauseState());
-        Host.PressKey(KeyCode.Escape);
-        Host.RunFrames(2);
+        Back();
         Assert.False(PauseManager.Instance.GetPauseState());
-        Assert.Null(Popup<PopupPause>());
+        Assert.Null(TestGame.Find<PopupPause>());
 
         ScoreManager.Instance.AddScore();
         Host.Tap("GameManager", "ButtonPause");
@@ -181,7 +178,7 @@ public class MenuTests
 
         Host.Tap("PopupContinue", "ButtonContinue");
         Host.Frame();
-        Assert.NotNull(Popup<PopupShopCoin>());
+        Assert.NotNull(TestGame.Find<PopupShopCoin>());
         Assert.Equal(GameManager.GameState.GameOver, GameManager.GetGameState());
 
         UserData.GOLD = 150;
@@ -190,7 +187,7 @@ public class MenuTests
         Assert.Equal(50, UserData.GOLD);
         Assert.True(brick == null);
         Assert.Equal(GameManager.GameState.GameReady, GameManager.GetGameState());
-        Assert.Null(Popup<PopupResult>());
+        Assert.Null(TestGame.Find<PopupResult>());
     }
 
     [Fact]

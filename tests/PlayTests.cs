@@ -57,6 +57,20 @@ public class PlayTests
         Assert.Equal(GameManager.GameState.GameShoot, GameManager.GetGameState());
     }
 
+    /// <summary>
+    /// Runs frames until an object of type T is in the scene, at most 100.
+    /// </summary>
+    private static T WaitFor<T>() where T : Object
+    {
+        T found = null;
+        for (int i = 0; i < 100 && found == null; i++)
+        {
+            Host.Frame();
+            found = TestGame.Find<T>();
+        }
+        return found;
+    }
+
     private static void RunUntilReady()
     {
         for (int i = 0; i < 1000 && GameManager.GetGameState() == GameManager.GameState.GameShoot; i++)
@@ -96,12 +110,7 @@ public class PlayTests
         BlockObject item = Blocks(BlockObject.eType.ITEM_BALLPLUS)[0];
 
         AimAndShoot(item.transform.position);
-        BallDrop drop = null;
-        for (int i = 0; i < 100 && drop == null; i++)
-        {
-            Host.Frame();
-            drop = TestGame.Find<BallDrop>();
-        }
+        BallDrop drop = WaitFor<BallDrop>();
         Assert.NotNull(drop);
         Assert.DoesNotContain(item, Blocks());
         RunUntilReady();
@@ -132,12 +141,7 @@ public class PlayTests
         }
 
         AimAndShoot(arrow.transform.position);
-        EffectArrow effect = null;
-        for (int i = 0; i < 100 && effect == null; i++)
-        {
-            Host.Frame();
-            effect = TestGame.Find<EffectArrow>();
-        }
+        EffectArrow effect = WaitFor<EffectArrow>();
         Assert.NotNull(effect);
         Assert.Equal(bricks.Count, Object.FindObjectsOfType<ParticleObject>().Length);
         Assert.Empty(Blocks(BlockObject.eType.BRICK));

@@ -557,7 +557,6 @@ namespace UnityEngine
 
         private static GameObject CloneTree(GameObject _source, Transform _parent, Dictionary<object, object> _map, List<Component> _sources)
         {
-            sBuildingAsset = false;
             GameObject copy = new GameObject(_source.name);
             copy.tag = _source.tag;
             copy.layer = _source.layer;
