@@ -1,6 +1,7 @@
 // The example host: it plays the engine's part, starts the game and runs its frames. Each line of standard
 // input is a command:
-//   tap OBJECT METHOD [ARG...]   calls a handler on an active object, as a button's click would
+//   tap OBJECT METHOD [ARG...]   calls a handler on an active object, as a button's click would;
+//                                OBJECT#N is the Nth of that name, in the order scene lists them
 //   back                         presses the back key
 //   wait SECONDS                 runs that many seconds of frames
 //   scene                        prints the active scene

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -39,8 +38,5 @@ public class GlobalData
     public static GameObject objCanvasMainMenu;
     public static GameObject objCanvasGame;
 
-    /// <summary>
-    /// The setting MORE_GAME_URL, else the store's front page.
-    /// </summary>
-    public static string szMoreGameURL = Environment.GetEnvironmentVariable("MORE_GAME_URL") ?? "https://play.google.com/store/apps";
+    public const string szMoreGameURL = "https://play.google.com/store/apps";
 }

@@ -1,4 +1,5 @@
-// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): ads load empty, show, hide and raise their events; nothing is fetched.
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): ads load empty, show, hide and raise their events; nothing is
+// fetched. A banner coming on screen or leaving it is printed, in place of the screen.
 using System;
 using System.Collections.Generic;
 
@@ -19,8 +20,20 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize();
-        public static readonly AdSize MediumRectangle = new AdSize();
+        public static readonly AdSize Banner = new AdSize("Banner");
+        public static readonly AdSize MediumRectangle = new AdSize("MediumRectangle");
+
+        private readonly string szName;
+
+        private AdSize(string _szName)
+        {
+            szName = _szName;
+        }
+
+        public override string ToString()
+        {
+            return szName;
+        }
     }
 
     public enum AdPosition
@@ -81,11 +94,35 @@ namespace GoogleMobileAds.Api
         /// <summary>Stand-in only: every banner made and not yet destroyed, oldest first.</summary>
         public static readonly List<BannerView> StandInLive = new List<BannerView>();
 
+        private readonly string szName;
         private bool bHidden;
+        private bool bOnScreen;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
+            szName = adSize + " " + adUnitId;
             StandInLive.Add(this);
+        }
+
+        /// <summary>
+        /// Stand-in only: the host's end of a frame, in place of a renderer; a line for each banner that
+        /// came on screen or left it since the last frame.
+        /// </summary>
+        internal static void StandInRender()
+        {
+            foreach (BannerView view in StandInLive)
+            {
+                view.Render();
+            }
+        }
+
+        private void Render()
+        {
+            if (bOnScreen != IsShowing)
+            {
+                bOnScreen = IsShowing;
+                Console.WriteLine((bOnScreen ? "banner shown " : "banner hidden ") + szName);
+            }
         }
 
         /// <summary>Stand-in only: what a player would see.</summary>
@@ -107,6 +144,7 @@ namespace GoogleMobileAds.Api
         public override void Destroy()
         {
             base.Destroy();
+            Render();
             StandInLive.Remove(this);
         }
     }

@@ -111,9 +111,11 @@ public class ServiceTests : IDisposable
     {
         TestGame.Start(false, () => UserData.SAVE_DATA.NoADS = 1);
         Host.Tap("GameManager", "ButtonShop");
-        Host.Tap("PopupShopCoin", "ButtonTapBall");
         Assert.Equal(IAPData.GetBooks().Count - 1, UnityEngine.Object.FindObjectsOfType<ShopItemCoin>().Length);
+        Host.Tap("PopupShopCoin", "ButtonTapPackage");
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<ShopItemPackage>().Length);
+        Host.Tap("PopupShopCoin", "ButtonTapBall");
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<ShopItemCoin>());
         ShopItemBall[] balls = UnityEngine.Object.FindObjectsOfType<ShopItemBall>();
         Assert.Equal(BallData.GetBooks().Count, balls.Length);
         ShopItemBall ball2 = Array.Find(balls, _b => _b.GetID() == 2);
@@ -164,6 +166,7 @@ public class ServiceTests : IDisposable
         // Declined coin purchase first: its reward must not ride on the next paid purchase.
         Host.Tap("ShopItemCoin", "ButtonBuy");
         UnityPurchasing.StandInPays = true;
+        Host.Tap("PopupShopCoin", "ButtonTapPackage");
         Assert.True(Host.Tap("textPackagePrice1", "ButtonBuy"));
 
         PackageData.Book book = PackageData.GetBooks()[0];

@@ -73,8 +73,12 @@ namespace UnityEngine
 
         public float time { get { return bPlaying && clip != null ? ((mPausedAt >= 0f ? mPausedAt : Time.time) - mStartTime) % clip.length : 0f; } }
 
+        /// <summary>
+        /// Nothing is heard: the clip's name is printed.
+        /// </summary>
         public void Play()
         {
+            Console.WriteLine("sound " + clip?.name);
             bPlaying = true;
             mPausedAt = -1f;
             mStartTime = Time.time;

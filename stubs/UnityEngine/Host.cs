@@ -78,6 +78,7 @@ namespace UnityEngine
                 }
             }
             FlushDestroyed();
+            GoogleMobileAds.Api.BannerView.StandInRender();
         }
 
         public static void RunFrames(int _nFrames)
@@ -134,7 +135,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Calls a public handler on the first active object of that name (a "(Clone)" suffix may be left
-        /// out), as a button's click would. The arguments are converted to the handler's parameter types.
+        /// out; "NAME#N" picks the Nth, counted in the order DescribeScene lists them), as a button's click
+        /// would. The arguments are converted to the handler's parameter types.
         /// </summary>
         public static bool Tap(string _objectName, string _method, params string[] _args)
         {
@@ -203,9 +205,16 @@ namespace UnityEngine
 
         internal static GameObject FindActive(string _name)
         {
+            int nHash = _name.LastIndexOf('#');
+            int nSkip = 0;
+            if (nHash > 0 && int.TryParse(_name.Substring(nHash + 1), out nSkip))
+            {
+                _name = _name.Substring(0, nHash);
+                --nSkip;
+            }
             foreach (GameObject obj in LiveObjects())
             {
-                if (obj.name == _name || obj.name == _name + "(Clone)")
+                if ((obj.name == _name || obj.name == _name + "(Clone)") && nSkip-- <= 0)
                 {
                     return obj;
                 }

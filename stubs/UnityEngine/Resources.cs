@@ -60,7 +60,8 @@ namespace UnityEngine
         /// <summary>
         /// Lines: a component type name; "tag NAME"; "layer N"; "FIELD N" (that serialized array's length),
         /// "FIELD N hidden" (the same, its placeholders inactive); "FIELD Prefabs/..." (that field refers to
-        /// another prefab).
+        /// another prefab); "... under OTHER" (that field's placeholder goes under the placeholder named
+        /// OTHER, element i of an array under OTHER + i).
         /// </summary>
         private static GameObject BuildPrefab(string _name, string[] _lines)
         {
@@ -121,14 +122,14 @@ namespace UnityEngine
                         }
                         string spec;
                         _fields.TryGetValue(field.Name, out spec);
+                        string[] words = (spec ?? "1").Split(' ');
                         if (field.FieldType.IsArray)
                         {
                             Type element = field.FieldType.GetElementType();
-                            string[] words = (spec ?? "1").Split(' ');
                             Array array = Array.CreateInstance(element, int.Parse(words[0]));
                             for (int i = 0; i < array.Length; ++i)
                             {
-                                object blank = Blank(_obj, field.Name + i, element, null);
+                                object blank = Blank(Under(_obj, words, i.ToString()), field.Name + i, element, null);
                                 if (words.Length > 1 && words[1] == "hidden")
                                 {
                                     ((blank as Component)?.gameObject ?? blank as GameObject)?.SetActive(false);
@@ -139,11 +140,20 @@ namespace UnityEngine
                         }
                         else
                         {
-                            field.SetValue(component, Blank(_obj, field.Name, field.FieldType, spec));
+                            field.SetValue(component, Blank(Under(_obj, words, string.Empty), field.Name, field.FieldType, spec));
                         }
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The placeholder that "under OTHER" names (OTHER + the element's index), else the prefab's root.
+        /// </summary>
+        private static GameObject Under(GameObject _obj, string[] _words, string _index)
+        {
+            int nAt = Array.IndexOf(_words, "under");
+            return nAt < 0 ? _obj : _obj.transform.Find(_words[nAt + 1] + _index).gameObject;
         }
 
         private static object Blank(GameObject _parent, string _name, Type _type, string _prefab)
