@@ -364,9 +364,9 @@ public class AdmobInterstitialAD : AdmobAD
 
 	private void HandleOnAdClosed(object sender, System.EventArgs args)
 	{
-		// Starts loading the next ad before the close callback runs, so an ad can be ready for the
-		// next show.
-		LoadAD();
+		// A shown interstitial is used up: a fresh one is built and loads before the close callback
+		// runs, so an ad can be ready for the next show.
+		CreateAD();
 		if (ActionClosed != null)
 		{
 			ActionClosed();

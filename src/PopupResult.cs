@@ -148,8 +148,9 @@ public class PopupResult : Popup
 
         if (UserData.SAVE_DATA.RewardScore >= fRewardScore2)
         {
-            // Overflow carries into the next cycle: 230 with stage 2 at 200 leaves 30.
-            UserData.SAVE_DATA.RewardScore = (int)(UserData.SAVE_DATA.RewardScore - fRewardScore2);
+            // Overflow carries into the next cycle, kept below stage 1 so that stage still pays:
+            // 230 with stage 2 at 200 leaves 30, 260 leaves 49.
+            UserData.SAVE_DATA.RewardScore = (int)Mathf.Min(UserData.SAVE_DATA.RewardScore - fRewardScore2, fRewardScore1 - 1);
 
             // Each new cycle rolls coin (0) or item (1) for both stages.
             UserData.SAVE_DATA.RewardType1 = UnityEngine.Random.Range(0, 2);

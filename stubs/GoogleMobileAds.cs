@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 
-#pragma warning disable CS0067 // an empty ad never fails to load nor leaves the application
+#pragma warning disable CS0067 // an empty ad never leaves the application
 
 namespace GoogleMobileAds.Api
 {
@@ -54,6 +54,8 @@ namespace GoogleMobileAds.Api
     {
         protected bool bLoaded;
         protected bool bDestroyed;
+        /// <summary>An interstitial once shown is used up: it loads no more.</summary>
+        protected bool bUsed;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -65,6 +67,11 @@ namespace GoogleMobileAds.Api
         {
             if (bDestroyed)
             {
+                return;
+            }
+            if (bUsed)
+            {
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
                 return;
             }
             bLoaded = true;
@@ -149,7 +156,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    /// <summary>A full-screen ad: LoadAd readies one, Show opens it and uses it up.</summary>
+    /// <summary>A full-screen ad: LoadAd readies one, Show opens it and uses it up; it then fails to load.</summary>
     public class InterstitialAd : StandInAd
     {
         /// <summary>Stand-in only: the ad now on screen, if any.</summary>
@@ -171,6 +178,7 @@ namespace GoogleMobileAds.Api
                 return;
             }
             bLoaded = false;
+            bUsed = true;
             sShown = this;
             RaiseOpening();
         }

@@ -30,12 +30,12 @@ namespace SOLVITIX
                 string lower = names[i].ToLower();
 
                 // Takes the first OS font, in list order, whose lowercased name contains one of
-                // these. The font is created from the lowercased name at size 16.
+                // these. The font is created from its installed name at size 16.
                 if (lower.IndexOf("droid sans") >= 0 ||
                     lower.IndexOf("sans-serif") >= 0 ||
                     lower.IndexOf("noto") >= 0)
                 {
-                    mFont = Font.CreateDynamicFontFromOSFont(lower, 16);
+                    mFont = Font.CreateDynamicFontFromOSFont(names[i], 16);
                     return;
                 }
             }
