@@ -74,7 +74,7 @@ public class BalanceData
         return mBooks;
     }
 
-    static public float GetVaule(eType _type)
+    static public float GetValue(eType _type)
     {
         Dictionary<eType, float> books = GetBooks();
         if (books.ContainsKey(_type))

@@ -111,10 +111,10 @@ public class BlockManager : Singleton<BlockManager>
             _listSlot.Add(i);
         }
 
-        int _nBrickMin = (int)BalanceData.GetVaule(BalanceData.eType.T_BRICK_MIN);
-        int _nBrickMax = (int)BalanceData.GetVaule(BalanceData.eType.T_BRICK_MAX);
-        float _fMinF = BalanceData.GetVaule(BalanceData.eType.T_MIN_F);
-        float _fMaxF = BalanceData.GetVaule(BalanceData.eType.T_MAX_F);
+        int _nBrickMin = (int)BalanceData.GetValue(BalanceData.eType.T_BRICK_MIN);
+        int _nBrickMax = (int)BalanceData.GetValue(BalanceData.eType.T_BRICK_MAX);
+        float _fMinF = BalanceData.GetValue(BalanceData.eType.T_MIN_F);
+        float _fMaxF = BalanceData.GetValue(BalanceData.eType.T_MAX_F);
 
         int _nBrickCount = Mathf.Min(Random.Range(_nBrickMin, _nBrickMax + 1), nSlotCount - 1);
         Vector2 _vBrickSize = new Vector2((BoundManager.fFieldRight - BoundManager.fFieldLeft) / nSlotCount, fBlockHeight);

@@ -15,17 +15,17 @@ public class PopupContinue : Popup
     public void SetContinueAction(System.Action _action)
     {
         systemActionContinue = _action;
-        textContinuePirce.text = "x" + BalanceData.GetVaule(BalanceData.eType.RETRY_GOLD);
+        textContinuePirce.text = "x" + BalanceData.GetValue(BalanceData.eType.RETRY_GOLD);
     }
 
 
     public void ButtonContinue()
     {
-        if (UserData.GOLD >= BalanceData.GetVaule(BalanceData.eType.RETRY_GOLD))
+        if (UserData.GOLD >= BalanceData.GetValue(BalanceData.eType.RETRY_GOLD))
         {
             // The config value is read as a float for the check and truncated to int for the
             // charge.
-            UserData.GOLD -= (int)BalanceData.GetVaule(BalanceData.eType.RETRY_GOLD);
+            UserData.GOLD -= (int)BalanceData.GetValue(BalanceData.eType.RETRY_GOLD);
             UserData.Save();
 
             if (systemActionContinue != null)

@@ -46,7 +46,7 @@ public class PopupResult : Popup
     /// Local x range of the gauge; stage 2 sits at the right end.
     /// </summary>
     private float fCoinMinPosition = -200.0f;
-    private float fCoinMaxPosotion = 200.0f;
+    private float fCoinMaxPosition = 200.0f;
 
     [SerializeField]
     private Sprite sprRewardCoin;
@@ -66,8 +66,8 @@ public class PopupResult : Popup
         this.textResultScore.text = ScoreManager.Instance.GetCurrentScore().ToString();
         ScoreManager.Instance.CheckHighScore();
 
-        fRewardScore1 = BalanceData.GetVaule(BalanceData.eType.REWARD1_SCORE);
-        fRewardScore2 = BalanceData.GetVaule(BalanceData.eType.REWARD2_SCORE);
+        fRewardScore1 = BalanceData.GetValue(BalanceData.eType.REWARD1_SCORE);
+        fRewardScore2 = BalanceData.GetValue(BalanceData.eType.REWARD2_SCORE);
         nCurrentRewardScore     = UserData.SAVE_DATA.RewardScore;
         // Progress after this run, before any cap.
         nNextRewardScore        = nCurrentRewardScore + ScoreManager.Instance.GetCurrentScore();
@@ -83,11 +83,11 @@ public class PopupResult : Popup
         {
             if(UserData.SAVE_DATA.RewardType1 == 0)
             {
-                UserData.GOLD += (int)BalanceData.GetVaule(BalanceData.eType.REWARD1_GOLD);
+                UserData.GOLD += (int)BalanceData.GetValue(BalanceData.eType.REWARD1_GOLD);
             }
             else
             {
-                UserData.SAVE_DATA.ItemCount1 += (int)BalanceData.GetVaule(BalanceData.eType.REWARD1_ITEM1);
+                UserData.SAVE_DATA.ItemCount1 += (int)BalanceData.GetValue(BalanceData.eType.REWARD1_ITEM1);
             }
         }
 
@@ -98,11 +98,11 @@ public class PopupResult : Popup
 
             if (UserData.SAVE_DATA.RewardType2 == 0)
             {
-                UserData.GOLD += (int)BalanceData.GetVaule(BalanceData.eType.REWARD2_GOLD);
+                UserData.GOLD += (int)BalanceData.GetValue(BalanceData.eType.REWARD2_GOLD);
             }
             else
             {
-                UserData.SAVE_DATA.ItemCount2 += (int)BalanceData.GetVaule(BalanceData.eType.REWARD2_ITEM2);
+                UserData.SAVE_DATA.ItemCount2 += (int)BalanceData.GetValue(BalanceData.eType.REWARD2_ITEM2);
             }
 
             // Capped so the gauge animation stops at full.
@@ -113,13 +113,13 @@ public class PopupResult : Popup
         imgRewardGage.fillAmount = (nCurrentRewardScore / fRewardScore2);
 
         // Places stage 1 proportionally: thresholds 50 and 200 give -200 + 0.25 * 400 = -100.
-        float value = fCoinMinPosition + (fRewardScore1 / fRewardScore2) * (Mathf.Abs(fCoinMinPosition) + Mathf.Abs(fCoinMaxPosotion));
+        float value = fCoinMinPosition + (fRewardScore1 / fRewardScore2) * (Mathf.Abs(fCoinMinPosition) + Mathf.Abs(fCoinMaxPosition));
 
         imgReward1.transform.localPosition = new Vector3(value, imgReward1.transform.localPosition.y, imgReward1.transform.localPosition.z);
         effReward1.transform.localPosition = new Vector3(value, imgReward1.transform.localPosition.y, imgReward1.transform.localPosition.z);
 
-        imgReward2.transform.localPosition = new Vector3(fCoinMaxPosotion, imgReward2.transform.localPosition.y, imgReward2.transform.localPosition.z);
-        effReward2.transform.localPosition = new Vector3(fCoinMaxPosotion, imgReward2.transform.localPosition.y, imgReward2.transform.localPosition.z);
+        imgReward2.transform.localPosition = new Vector3(fCoinMaxPosition, imgReward2.transform.localPosition.y, imgReward2.transform.localPosition.z);
+        effReward2.transform.localPosition = new Vector3(fCoinMaxPosition, imgReward2.transform.localPosition.y, imgReward2.transform.localPosition.z);
 
         if (UserData.SAVE_DATA.RewardType1 == 0)
         {

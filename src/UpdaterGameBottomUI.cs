@@ -28,7 +28,7 @@ public class UpdaterGameBottomUI : MonoBehaviour
             textItemPrice1.gameObject.SetActive(true);
             // The balance value is cut to an int, so 12.9 shows as "12". It shows 0 when the
             // balance table has no ITEM1_PRICE row.
-            textItemPrice1.text = ((int)BalanceData.GetVaule(BalanceData.eType.ITEM1_PRICE)).ToString();
+            textItemPrice1.text = ((int)BalanceData.GetValue(BalanceData.eType.ITEM1_PRICE)).ToString();
         }
 
         if (UserData.SAVE_DATA.ItemCount2 > 0)
@@ -41,7 +41,7 @@ public class UpdaterGameBottomUI : MonoBehaviour
         {
             textItemCount2.gameObject.SetActive(false);
             textItemPrice2.gameObject.SetActive(true);
-            textItemPrice2.text = ((int)BalanceData.GetVaule(BalanceData.eType.ITEM2_PRICE)).ToString();
+            textItemPrice2.text = ((int)BalanceData.GetValue(BalanceData.eType.ITEM2_PRICE)).ToString();
         }
     }
 }

@@ -49,9 +49,9 @@ public class DataTests
     [Fact]
     public void TablesLoadFromCsv()
     {
-        Assert.Equal(100f, BalanceData.GetVaule(BalanceData.eType.RETRY_GOLD));
+        Assert.Equal(100f, BalanceData.GetValue(BalanceData.eType.RETRY_GOLD));
         // The last row is kept too, so every row lines up with eType.
-        Assert.Equal(50f, BalanceData.GetVaule(BalanceData.eType.ITEM2_PRICE));
+        Assert.Equal(50f, BalanceData.GetValue(BalanceData.eType.ITEM2_PRICE));
 
         Assert.Equal(28, BallData.GetBallSize(2));
         Assert.Equal(3, BallData.GetBallShapeNum(2));

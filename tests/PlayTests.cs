@@ -259,10 +259,10 @@ public class PlayTests
     public void NextTurnMovesEveryRowAndBringsARowOfTurnScaledBricks()
     {
         StartRun();
-        int nMin = (int)BalanceData.GetVaule(BalanceData.eType.T_BRICK_MIN);
-        int nMax = (int)BalanceData.GetVaule(BalanceData.eType.T_BRICK_MAX);
-        float fMin = BalanceData.GetVaule(BalanceData.eType.T_MIN_F);
-        float fMax = BalanceData.GetVaule(BalanceData.eType.T_MAX_F);
+        int nMin = (int)BalanceData.GetValue(BalanceData.eType.T_BRICK_MIN);
+        int nMax = (int)BalanceData.GetValue(BalanceData.eType.T_BRICK_MAX);
+        float fMin = BalanceData.GetValue(BalanceData.eType.T_MIN_F);
+        float fMax = BalanceData.GetValue(BalanceData.eType.T_MAX_F);
 
         for (int turn = 1; turn <= 9; turn++)
         {

@@ -15,7 +15,7 @@ namespace SOLVITIX
         /// <summary>
         /// Language index last applied. Update compares against it to detect a language change.
         /// </summary>
-        private int nLangageType;
+        private int nLanguageType;
 
         private Text mText;
 
@@ -24,7 +24,7 @@ namespace SOLVITIX
             get { return m_LocalizingTextID; }
             set {
                 // The index is cached before Refresh so the next Update does not refresh again.
-                nLangageType = TextData.GetIDX(UserData.SAVE_DATA.LanguageType);
+                nLanguageType = TextData.GetIDX(UserData.SAVE_DATA.LanguageType);
                 m_LocalizingTextID = value;
                 Refresh();
             }
@@ -91,11 +91,11 @@ namespace SOLVITIX
             }
 
             // Refresh
-            if (nLangageType != TextData.GetIDX(UserData.SAVE_DATA.LanguageType))
+            if (nLanguageType != TextData.GetIDX(UserData.SAVE_DATA.LanguageType))
             {
                 // Polling each frame picks up a language change in SAVE_DATA without any
                 // notification.
-                nLangageType = TextData.GetIDX(UserData.SAVE_DATA.LanguageType);
+                nLanguageType = TextData.GetIDX(UserData.SAVE_DATA.LanguageType);
                 Refresh();
             }
         }
