@@ -64,14 +64,14 @@ public class BallDrop : MonoBehaviour
 
     IEnumerator GoToStartPositionRoutine()
     {
-        float fSpeed_ = 0;
+        float fSpeed = 0;
 
-        while (fSpeed_ < 1)
+        while (fSpeed < 1)
         {
             // This glide takes twice as long as a shot ball's return.
-            fSpeed_ = (Time.time - fGoToStartTimer) / (GlobalData.fBallGoToStartTime * 2);
+            fSpeed = (Time.time - fGoToStartTimer) / (GlobalData.fBallGoToStartTime * 2);
 
-            transform.position = Vector2.Lerp(transform.position, PlayerManager.Instance.GetPlayerBallPosition(), fSpeed_);
+            transform.position = Vector2.Lerp(transform.position, PlayerManager.Instance.GetPlayerBallPosition(), fSpeed);
 
             yield return null;
         }

@@ -46,9 +46,9 @@ public static class ExFunction
 			// frame and GetChild(0) would otherwise return the same child forever.
 			while (0 < _objParent.transform.childCount)
 			{
-				Transform a = _objParent.transform.GetChild(0);
-				a.SetParent(null);
-				UnityEngine.Object.Destroy(a.gameObject);
+				Transform child = _objParent.transform.GetChild(0);
+				child.SetParent(null);
+				UnityEngine.Object.Destroy(child.gameObject);
 			}
 		}
 	}

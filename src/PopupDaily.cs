@@ -68,12 +68,12 @@ public class PopupDaily : Popup
     {
         Image img   = DailyCheck[UserData.SAVE_DATA.DailyCount - 1].GetComponent<Image>();
         // Shrinks from 12x to 1x at 10 units per second, about 1.1 seconds.
-        float fScale_ = 12.0f;
-        img.rectTransform.localScale = new Vector3(fScale_, fScale_, fScale_);
-        while (fScale_ > 1.0f)
+        float fScale = 12.0f;
+        img.rectTransform.localScale = new Vector3(fScale, fScale, fScale);
+        while (fScale > 1.0f)
         {
-            fScale_ -= Time.deltaTime * 10.0f;
-            img.rectTransform.localScale = new Vector3(fScale_, fScale_, fScale_);
+            fScale -= Time.deltaTime * 10.0f;
+            img.rectTransform.localScale = new Vector3(fScale, fScale, fScale);
 
             yield return null;
         }

@@ -21,15 +21,15 @@ public class ShopItemCoin : MonoBehaviour
 	string szCodeiOS;
 	string szIAPType;
 
-	public void SetItem(int _IAPID, Sprite _sprIcon, Sprite _sprTag, string _szIAPType, int _textCount, int _textBonus, float _textPrice, bool _bLast, string _codeAndroid, string _codeiOS)
+	public void SetItem(int _IAPID, Sprite _sprIcon, Sprite _sprTag, string _szIAPType, int _nCount, int _nBonus, float _fPrice, bool _bLast, string _codeAndroid, string _codeiOS)
 	{
 		objIcon.sprite = _sprIcon;
 		IAPID = _IAPID;
-		nCount = _textCount;
+		nCount = _nCount;
 		szIAPType = _szIAPType;
 
-		textCount.text = _textCount.ToString();
-		textPrice.text = _textPrice.ToString();
+		textCount.text = _nCount.ToString();
+		textPrice.text = _fPrice.ToString();
 
 		if (ExFunction.IsNull(_sprTag) == true)
 		{
@@ -40,10 +40,10 @@ public class ShopItemCoin : MonoBehaviour
 			objTag.sprite = _sprTag;
 		}
 
-		if (_textBonus == 0)
+		if (_nBonus == 0)
 			textBonus.gameObject.SetActive(false);
 		else
-			textBonus.text = "+BONUS(" + _textBonus + ")";
+			textBonus.text = "+BONUS(" + _nBonus + ")";
 
 		if (szIAPType == "NO_ADS | GOLD")
 		{
@@ -52,7 +52,7 @@ public class ShopItemCoin : MonoBehaviour
 		}
 		else
 		{
-			textBonus.gameObject.SetActive(_textBonus != 0);
+			textBonus.gameObject.SetActive(_nBonus != 0);
 			textNoADS.gameObject.SetActive(false);
 		}
 

@@ -18,13 +18,13 @@ public class ShopItemPackage : MonoBehaviour
 	string szItemType3;
 	int nItemCount3;
 
-	public void SetItem(int _IAPID, float _textPrice,
+	public void SetItem(int _IAPID, float _fPrice,
 		string _szItemType1, int _nItemCount1,
 		string _szItemType2, int _nItemCount2,
 		string _szItemType3, int _nItemCount3,
 		string _codeAndroid, string _codeiOS)
 	{
-		textPrice.text = _textPrice.ToString();
+		textPrice.text = _fPrice.ToString();
 
 		szItemType1 = _szItemType1;
 		szItemType2 = _szItemType2;

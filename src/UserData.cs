@@ -137,22 +137,20 @@ public class UserData : MonoBehaviour
 
     private static InnerBallData CreateBallData(int _nID, bool _bUse = false)
     {
-        InnerBallData Data = new InnerBallData()
+        return new InnerBallData()
         {
             BallID = _nID,
             BallUse = _bUse
         };
-
-        return Data;
     }
 
     private static void ResetBallData()
     {
-        List<InnerBallData> List = new List<InnerBallData>();
-        List.Add(CreateBallData(1, true));
+        List<InnerBallData> listBallData = new List<InnerBallData>();
+        listBallData.Add(CreateBallData(1, true));
 
         MainBallData MainData;
-        MainData.BallArray = List.ToArray();
+        MainData.BallArray = listBallData.ToArray();
         SAVE_DATA.UserBallData = JsonUtility.ToJson(MainData);
     }
 
@@ -168,13 +166,13 @@ public class UserData : MonoBehaviour
     {
         InnerBallData[] BallDatas = LoadArrayBallData();
 
-        List<InnerBallData> List = new List<InnerBallData>();
+        List<InnerBallData> listBallData = new List<InnerBallData>();
         for (int i = 0; i < BallDatas.Length; ++i)
         {
-            List.Add(CreateBallData(BallDatas[i].BallID, BallDatas[i].BallUse));
+            listBallData.Add(CreateBallData(BallDatas[i].BallID, BallDatas[i].BallUse));
         }
 
-        return List;
+        return listBallData;
     }
 
     /// <summary>
@@ -195,9 +193,9 @@ public class UserData : MonoBehaviour
     /// </summary>
     public static void AddBallData(int _nID)
     {
-        List<InnerBallData> BallData = LoadListBallData();
-        BallData.Add(CreateBallData(_nID));
-        SaveListBallData(BallData);
+        List<InnerBallData> listBallData = LoadListBallData();
+        listBallData.Add(CreateBallData(_nID));
+        SaveListBallData(listBallData);
 
         SetUseBall(_nID);
     }
@@ -208,18 +206,18 @@ public class UserData : MonoBehaviour
     /// </summary>
     public static void SetUseBall(int _nID)
     {
-        List<InnerBallData> BallData = LoadListBallData();
+        List<InnerBallData> listBallData = LoadListBallData();
         List<InnerBallData> result_List = new List<InnerBallData>();
 
-        for (int i = 0; i < BallData.Count; ++i)
+        for (int i = 0; i < listBallData.Count; ++i)
         {
-            if(BallData[i].BallID == _nID)
+            if(listBallData[i].BallID == _nID)
             {
-                result_List.Add(CreateBallData(BallData[i].BallID, true));
+                result_List.Add(CreateBallData(listBallData[i].BallID, true));
             }
             else
             {
-                result_List.Add(CreateBallData(BallData[i].BallID, false));
+                result_List.Add(CreateBallData(listBallData[i].BallID, false));
             }
         }
         SaveListBallData(result_List);
@@ -230,12 +228,12 @@ public class UserData : MonoBehaviour
         // With no ball in use, ball 1 is reported, matching the default list.
         int _nBallid = 1;
 
-        List<InnerBallData> BallData = LoadListBallData();
-        for (int i = 0; i < BallData.Count; ++i)
+        List<InnerBallData> listBallData = LoadListBallData();
+        for (int i = 0; i < listBallData.Count; ++i)
         {
-            if(BallData[i].BallUse == true)
+            if(listBallData[i].BallUse == true)
             {
-                _nBallid = BallData[i].BallID;
+                _nBallid = listBallData[i].BallID;
                 break;
             }
         }
