@@ -62,7 +62,7 @@ public class BalanceData
                 Book book = books[i];
                 // Row i is kept only if its BALANCE_ID text equals the name of enum value i+1. The
                 // CSV order must follow eType, and any mismatched row is dropped.
-                eType eID = (eType)((byte)(i+1));
+                eType eID = (eType)(i + 1);
 
                 if (book.BALANCE_ID.Equals(eID.ToString()))
                 {

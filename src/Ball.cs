@@ -101,8 +101,7 @@ public class Ball : MonoBehaviour
         bool bItemHit = false;
         float fDistanceRemain = 0;
 
-        Vector3 vPosition;
-        vPosition = new Vector3();
+        Vector3 vPosition = new Vector3();
         // The ball is pulled back inside the bounds before casting, so the rays never start
         // outside the play area.
         if (BoundManager.Instance.CheckInnerBound(transform.localPosition, ref vPosition))
@@ -271,9 +270,9 @@ public class Ball : MonoBehaviour
         actionHitBottom = _actionHitBottom;
     }
 
-    public void SetDirection(Vector3 _Direction)
+    public void SetDirection(Vector3 _vDirection)
     {
-        vDirection = _Direction;
+        vDirection = _vDirection;
         // The z part is cleared so movement stays in the canvas plane.
         vDirection.z = 0;
     }

@@ -16,7 +16,7 @@ public class DataManager
             resultText = csvData.text;
 
             // Only the text is kept, so the asset is unloaded right away.
-            Resources.UnloadAsset((Object)csvData);
+            Resources.UnloadAsset(csvData);
         }
 
         return resultText;

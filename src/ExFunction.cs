@@ -21,9 +21,8 @@ public static class ExFunction
 
 	public static float Vector2ToDegree(Vector2 _vec)
 	{
-		float fDegree = 0.0f;
 		// Atan2 returns -180 to 180 degrees, so (0,-1) gives -90 rather than 270.
-		fDegree = Mathf.Atan2(_vec.y, _vec.x) * 180.0f / Mathf.PI;
+		float fDegree = Mathf.Atan2(_vec.y, _vec.x) * 180.0f / Mathf.PI;
 
 		return fDegree;
 	}

@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>
-/// Sound (job 5), shop purchases (16), cloud save (18), ad banners and interstitial (21).
+/// Sound, shop purchases, cloud save, ad banners and interstitial.
 /// </summary>
 public class ServiceTests : IDisposable
 {
