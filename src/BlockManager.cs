@@ -14,6 +14,7 @@ public class BlockManager : Singleton<BlockManager>
     /// </summary>
     private const int nClearCol = 7;
     private const float fBlockHeight = 72f;
+    private const float fSlotWidth = (BoundManager.fFieldRight - BoundManager.fFieldLeft) / nSlotCount;
     private const float fItemSize = 60f;
 
     private GameObject objBlockGroup;
@@ -117,7 +118,7 @@ public class BlockManager : Singleton<BlockManager>
         float _fMaxF = BalanceData.GetValue(BalanceData.eType.T_MAX_F);
 
         int _nBrickCount = Mathf.Min(Random.Range(_nBrickMin, _nBrickMax + 1), nSlotCount - 1);
-        Vector2 _vBrickSize = new Vector2((BoundManager.fFieldRight - BoundManager.fFieldLeft) / nSlotCount, fBlockHeight);
+        Vector2 _vBrickSize = new Vector2(fSlotWidth, fBlockHeight);
 
         for (int i = 0; i < _nBrickCount; i++)
         {
@@ -154,8 +155,7 @@ public class BlockManager : Singleton<BlockManager>
     /// </summary>
     private Vector3 GetBlockPosition(int _nCol, int _nSlot)
     {
-        float _fWidth = (BoundManager.fFieldRight - BoundManager.fFieldLeft) / nSlotCount;
-        return new Vector3(BoundManager.fFieldLeft + _fWidth * (_nSlot + 0.5f), BoundManager.fFieldTop - fBlockHeight * (_nCol + 0.5f), 0f);
+        return new Vector3(BoundManager.fFieldLeft + fSlotWidth * (_nSlot + 0.5f), BoundManager.fFieldTop - fBlockHeight * (_nCol + 0.5f), 0f);
     }
 
     /// <summary>
